@@ -72,7 +72,7 @@ namespace IntelMonitor
         /// Returns a string object which may have the standard output of the 
         /// process.
         /// </returns>
-        private static string LaunchProgram(string command, string cmdLine,
+        internal static string LaunchProgram(string command, string cmdLine,
             string startupPath, bool waitForWindow)
         {
             string stdOut = string.Empty;
