@@ -38,6 +38,14 @@ namespace IntelMonitor.Tests
             Assert.Equal("1 disabled", File.ReadAllText(file).Trim());
             Assert.True(IntelMonitor.ToggleCollector(true));
             Assert.Equal("4 delayed-auto", File.ReadAllText(file).Trim());
+
+            //A net that refuses, as without the rights to stop the service.
+            string net = Path.Combine(Path.GetDirectoryName(file), "net"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(net, "#!/bin/sh\necho System error 5 has occurred.; exit 2\n");
+            File.SetUnixFileMode(net, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(file) + ":" + path);
+            Assert.False(IntelMonitor.ToggleCollector(false));
+            Environment.SetEnvironmentVariable("PATH", path);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Analyzer
         {
             //sc prints the state as "STATE : 4  RUNNING".
             Match match = Regex.Match(IntelMonitor.IntelMonitor.LaunchProgram("sc",
-                "query SampleCollector", "", true), @"STATE\s*:\s*(\d+)");
+                "query SampleCollector", "", true, out _), @"STATE\s*:\s*(\d+)");
             objcontrollerstatus = match.Success ?
                 (ServiceControllerStatus)int.Parse(match.Groups[1].Value) : 0;
             return match.Success;

@@ -48,16 +48,16 @@ namespace IntelMonitor
             {
                 if (!onOrOff && objcontrollerstatus == ServiceControllerStatus.Running)
                 {
-                    LaunchProgram("net", "stop SampleCollector", "", true);
-                    LaunchProgram("sc", "config SampleCollector start= disabled", "", true);
-                    result = true;
+                    LaunchProgram("net", "stop SampleCollector", "", true, out int stopped);
+                    LaunchProgram("sc", "config SampleCollector start= disabled", "", true, out int configured);
+                    result = stopped == 0 && configured == 0;
                 }
 
                 if (onOrOff && objcontrollerstatus == ServiceControllerStatus.Stopped)
                 {
-                    LaunchProgram("sc", "config SampleCollector start= delayed-auto", "", true);
-                    LaunchProgram("net", "start SampleCollector", "", true);
-                    result = true;
+                    LaunchProgram("sc", "config SampleCollector start= delayed-auto", "", true, out int configured);
+                    LaunchProgram("net", "start SampleCollector", "", true, out int started);
+                    result = configured == 0 && started == 0;
                 }
             }
 
@@ -71,11 +71,13 @@ namespace IntelMonitor
         /// <returns>
         /// Returns a string object which may have the standard output of the 
         /// process.
+        /// Its exit code is given in exitCode (-1 if it did not run).
         /// </returns>
         internal static string LaunchProgram(string command, string cmdLine,
-            string startupPath, bool waitForWindow)
+            string startupPath, bool waitForWindow, out int exitCode)
         {
             string stdOut = string.Empty;
+            exitCode = -1;
 
             try
             {
@@ -103,6 +105,7 @@ namespace IntelMonitor
                         process.WaitForExit();
 
                     stdOut = process.StandardOutput.ReadToEnd();
+                    exitCode = process.ExitCode;
 
                 }
 
